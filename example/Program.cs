@@ -8,6 +8,8 @@ var builder = WebApplication.CreateBuilder();
 builder.Services.AddConveyMessaging();
 await using var app = builder.Build();
 app.UseConveySubscriber().SubscribeIntegrationEvent<PersonaCreated>();
+app.Urls.Add("http://127.0.0.1:0");
+await app.StartAsync();
 
 var publisher = app.Services.GetRequiredService<IBusPublisher>();
 foreach (var name in args)
@@ -15,6 +17,8 @@ foreach (var name in args)
     var @event = new PersonaCreated(name, Guid.NewGuid(), Guid.NewGuid(), DateTime.UtcNow, nameof(PersonaCreated));
     await publisher.PublishAsync(@event, new { CorrelationId = Guid.NewGuid() });
 }
+
+await app.StopAsync();
 
 public record PersonaCreated(string Name, Guid ApplicationId, Guid EventId, DateTime CreationDate, string EventType)
     : IIntegrationEvent;
