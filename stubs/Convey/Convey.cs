@@ -1,7 +1,4 @@
 // Stand-in for the Convey packages, served by no registry here; an in-process bus replaces RabbitMQ.
-using Convey.CQRS.Events;
-using Convey.MessageBrokers;
-using Convey.MessageBrokers.RabbitMQ;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.Extensions.DependencyInjection;
 
@@ -14,18 +11,6 @@ namespace Convey
         public static IServiceProvider Build(this IServiceCollection services) => services.BuildServiceProvider();
 
         public static IApplicationBuilder UseConvey(this IApplicationBuilder app) => app;
-
-        public static IServiceCollection AddEventHandlers(this IServiceCollection services) =>
-            services.Scan(scan => scan.FromAssemblies(AppDomain.CurrentDomain.GetAssemblies())
-                .AddClasses(classes => classes.AssignableTo(typeof(IEventHandler<>)))
-                .AsImplementedInterfaces()
-                .WithTransientLifetime());
-
-        public static IServiceCollection AddRabbitMq(this IServiceCollection services) =>
-            services.AddSingleton<IBusPublisher, InProcessBus>();
-
-        public static IBusSubscriber UseRabbitMq(this IApplicationBuilder app) =>
-            (IBusSubscriber)app.ApplicationServices.GetRequiredService<IBusPublisher>();
     }
 }
 
@@ -38,6 +23,15 @@ namespace Convey.CQRS.Events
     public interface IEventHandler<in TEvent>
     {
         Task HandleAsync(TEvent @event, CancellationToken cancellationToken = default);
+    }
+
+    public static class Extensions
+    {
+        public static IServiceCollection AddEventHandlers(this IServiceCollection services) =>
+            services.Scan(scan => scan.FromAssemblies(AppDomain.CurrentDomain.GetAssemblies())
+                .AddClasses(classes => classes.AssignableTo(typeof(IEventHandler<>)))
+                .AsImplementedInterfaces()
+                .WithTransientLifetime());
     }
 }
 
@@ -56,6 +50,15 @@ namespace Convey.MessageBrokers
 
 namespace Convey.MessageBrokers.RabbitMQ
 {
+    public static class Extensions
+    {
+        public static IServiceCollection AddRabbitMq(this IServiceCollection services) =>
+            services.AddSingleton<IBusPublisher, InProcessBus>();
+
+        public static IBusSubscriber UseRabbitMq(this IApplicationBuilder app) =>
+            (IBusSubscriber)app.ApplicationServices.GetRequiredService<IBusPublisher>();
+    }
+
     public class InProcessBus : IBusPublisher, IBusSubscriber
     {
         private readonly List<Delegate> _handlers = new();
